@@ -1,0 +1,47 @@
+using System.CodeDom.Compiler;
+using System.ComponentModel;
+using System.Xml.Serialization;
+namespace Zenrovik.WithoutWire.Common.Shippers.TrackResponse {
+[System.SerializableAttribute()]
+[System.Xml.Serialization.XmlTypeAttribute(AnonymousType=true)]
+[System.Xml.Serialization.XmlRootAttribute(Namespace="", IsNullable=false)]
+[System.ComponentModel.DesignerCategoryAttribute("code")]
+[GeneratedCodeAttribute("xsd", "2.0.50727.42")]
+[System.Diagnostics.DebuggerStepThroughAttribute()]
+public class CSVFormat {
+    
+    private string versionField;
+    
+    private string headerField;
+    
+    private string[] fileField;
+    
+    public string Version {
+        get {
+            return this.versionField;
+        }
+        set {
+            this.versionField = value;
+        }
+    }
+    
+    public string Header {
+        get {
+            return this.headerField;
+        }
+        set {
+            this.headerField = value;
+        }
+    }
+    
+    [System.Xml.Serialization.XmlElementAttribute("File")]
+    public string[] File {
+        get {
+            return this.fileField;
+        }
+        set {
+            this.fileField = value;
+        }
+    }
+}
+}

@@ -1,0 +1,58 @@
+using System.CodeDom.Compiler;
+using System.ComponentModel;
+using System.Xml.Serialization;
+namespace Zenrovik.WithoutWire.Common.Shippers.TrackResponse {
+[System.SerializableAttribute()]
+[System.Xml.Serialization.XmlTypeAttribute(AnonymousType=true)]
+[System.Xml.Serialization.XmlRootAttribute(Namespace="", IsNullable=false)]
+[System.ComponentModel.DesignerCategoryAttribute("code")]
+[GeneratedCodeAttribute("xsd", "2.0.50727.42")]
+[System.Diagnostics.DebuggerStepThroughAttribute()]
+public class Response {
+    
+    private TransactionReference transactionReferenceField;
+    
+    private string responseStatusCodeField;
+    
+    private string responseStatusDescriptionField;
+    
+    private Error[] errorField;
+    
+    public TransactionReference TransactionReference {
+        get {
+            return this.transactionReferenceField;
+        }
+        set {
+            this.transactionReferenceField = value;
+        }
+    }
+    
+    public string ResponseStatusCode {
+        get {
+            return this.responseStatusCodeField;
+        }
+        set {
+            this.responseStatusCodeField = value;
+        }
+    }
+    
+    public string ResponseStatusDescription {
+        get {
+            return this.responseStatusDescriptionField;
+        }
+        set {
+            this.responseStatusDescriptionField = value;
+        }
+    }
+    
+    [System.Xml.Serialization.XmlElementAttribute("Error")]
+    public Error[] Error {
+        get {
+            return this.errorField;
+        }
+        set {
+            this.errorField = value;
+        }
+    }
+}
+}

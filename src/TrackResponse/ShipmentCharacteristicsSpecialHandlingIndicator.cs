@@ -1,0 +1,12 @@
+using System.CodeDom.Compiler;
+using System.ComponentModel;
+using System.Xml.Serialization;
+namespace Zenrovik.WithoutWire.Common.Shippers.TrackResponse {
+[System.SerializableAttribute()]
+[System.Xml.Serialization.XmlTypeAttribute(AnonymousType=true)]
+[System.ComponentModel.DesignerCategoryAttribute("code")]
+[GeneratedCodeAttribute("xsd", "2.0.50727.42")]
+[System.Diagnostics.DebuggerStepThroughAttribute()]
+public class ShipmentCharacteristicsSpecialHandlingIndicator {
+}
+}
