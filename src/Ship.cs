@@ -9,6 +9,7 @@ using System.Configuration;
 using Zenrovik.WithoutWire.Warehouse.Library.Structures;
 using System.Data;
 using Zenrovik.Common;
+using Microsoft.Practices.EnterpriseLibrary.Data;
 namespace Zenrovik.WithoutWire.Common.Shippers{
     /// <summary>
     /// Static entry points that pick a shipper by name, assemble shipments from order data and
@@ -75,7 +76,7 @@ namespace Zenrovik.WithoutWire.Common.Shippers{
                                 LicensePlate.UpdateLicensePlateShippingInfo(shipment.Packages[idx].OrderLicensePlateID, spi.TrackingNumber, spi.DeliveryDate, spi.Weight, spi.Cost);
                                 // ABF's per-package image is stored as a BOL content type, all
                                 // others as a label.
-                                int  labelType = shipment.Shipper.Name.Equals("ABF", StringComparison.OrdinalIgnoreCase)? (int)ContentType.BOL: (int)ContentType.Label;
+                                int  labelType = shipper.Name.Equals("ABF", StringComparison.OrdinalIgnoreCase)? (int)ContentType.BOL: (int)ContentType.Label;
                                 LicensePlate.InsertShippingLabel(shipment.Packages[idx].OrderLicensePlateID, spi.Label, labelType);
 
                                 idx++;
@@ -105,7 +106,7 @@ namespace Zenrovik.WithoutWire.Common.Shippers{
                             {
                                 PrintShippingLabels(shipment.Packages[labelIdx].OrderLicensePlateID, defaultShippingLabelPrinterID, 1);
                                 //Only one label for ABF
-                                if (shipment.Shipper.Name.Equals("ABF", StringComparison.OrdinalIgnoreCase))
+                                if (shipper.Name.Equals("ABF", StringComparison.OrdinalIgnoreCase))
                                 {
                                     break;
                                 }

@@ -1,0 +1,11 @@
+using System;
+
+namespace Zenrovik.BusinessObjects
+{
+    public class ShipException : Exception
+    {
+        public ShipException(string message) : base(message)
+        {
+        }
+    }
+}

@@ -1,0 +1,11 @@
+namespace Zenrovik.BusinessObjects
+{
+    public enum SignatureRequirement
+    {
+        ServiceDefault,
+        NoSignature,
+        Indirect,
+        Direct,
+        Adult,
+    }
+}
