@@ -669,6 +669,7 @@ namespace Zenrovik.WithoutWire.Common.Shippers
             XmlReader xmlReader = TransmitXml(GetUserAccessXml() + xml, "Void");            
             XmlDocument xmlDocument = new XmlDocument();
             xmlDocument.Load(xmlReader);
+            xmlReader.Close();
             Log(string.Format("{0} Response.xml", reference), xmlDocument.OuterXml);
             
             return xmlDocument.OuterXml;
@@ -817,6 +818,7 @@ namespace Zenrovik.WithoutWire.Common.Shippers
             XmlDocument xmlDocument = new XmlDocument();
             xmlDocument.Load(xmlReader);
             Log(filename, xmlDocument.OuterXml);
+            xmlReader.Close();
             // Load consumes the response reader, so a new reader is built over the saved text.
             // Through the ref parameter the caller gets a reader that can still be deserialized.
             xmlReader = new XmlTextReader(new StringReader(xmlDocument.OuterXml));

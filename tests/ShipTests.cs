@@ -11,6 +11,9 @@ namespace Shippers.Tests
         public ShipTests()
         {
             TestDb.Reset();
+            TestDb.Carrier("FedEx", "fedex/");
+            TestDb.Carrier("UPS", "ups/");
+            TestDb.Carrier("ABF", "abf/");
         }
 
         [Fact]

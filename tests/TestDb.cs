@@ -1,6 +1,8 @@
 using System;
 using System.Configuration;
 using System.IO;
+using System.Reflection;
+using System.Runtime.CompilerServices;
 using CarrierServices;
 using Npgsql;
 
@@ -15,6 +17,18 @@ namespace Shippers.Tests
     public static class TestDb
     {
         private static CarrierServer server;
+
+        static TestDb()
+        {
+            // Under Mono, System.Web's runtime, which the first SOAP proxy starts, swaps in a web
+            // configuration system that reads no App.config outside a web host and a program's
+            // own exe: start it now and put the test assembly's configuration system back.
+            FieldInfo configSystem = typeof(ConfigurationManager).GetField("configSystem", BindingFlags.Static | BindingFlags.NonPublic);
+            ConfigurationManager.GetSection("appSettings");
+            object own = configSystem.GetValue(null);
+            RuntimeHelpers.RunClassConstructor(typeof(System.Web.HttpRuntime).TypeHandle);
+            configSystem.SetValue(null, own);
+        }
 
         public static CarrierServer Server
         {
@@ -56,12 +70,16 @@ namespace Shippers.Tests
         }
 
         /// <summary>
-        /// The carrier's environment, its service URL on the stand-in, and the shipper's contact.
+        /// The carrier's environment and its service URL on the stand-in.
         /// </summary>
         public static void Carrier(string shipper, string path)
         {
             Config(shipper, "Environment", "Test");
             Config(shipper, "Test.WebService.Url", Server.Prefix + path);
+        }
+
+        public static void Contact(string shipper)
+        {
             Config(shipper, "Shipper.Name", "Dock Manager");
             Config(shipper, "Shipper.Company", "Warehouse Inc");
             Config(shipper, "Shipper.Phone", "555-0100");

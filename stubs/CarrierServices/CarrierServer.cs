@@ -4,7 +4,6 @@ using System;
 using System.Collections.Generic;
 using System.IO;
 using System.Net;
-using System.Net.Sockets;
 using System.Text;
 using System.Threading;
 
@@ -39,16 +38,6 @@ namespace CarrierServices
             listener.Prefixes.Add(Prefix);
             listener.Start();
             new Thread(Serve) { IsBackground = true }.Start();
-        }
-
-        /// <summary>Starts a server on a free port of 127.0.0.1.</summary>
-        public static CarrierServer StartOnFreePort()
-        {
-            TcpListener probe = new TcpListener(IPAddress.Loopback, 0);
-            probe.Start();
-            int port = ((IPEndPoint)probe.LocalEndpoint).Port;
-            probe.Stop();
-            return new CarrierServer("http://127.0.0.1:" + port + "/");
         }
 
         private void Serve()

@@ -1,0 +1,36 @@
+using System;
+using System.CodeDom.Compiler;
+using System.Web.Services;
+using System.Web.Services.Protocols;
+using System.Xml.Serialization;
+
+namespace Zenrovik.WithoutWire.Common.Shippers.FedExWebService {
+    [GeneratedCodeAttribute("System.Xml", "4.0.30319.1015")]
+    [SerializableAttribute()]
+    [System.Diagnostics.DebuggerStepThroughAttribute()]
+    [System.ComponentModel.DesignerCategoryAttribute("code")]
+    [XmlTypeAttribute(Namespace="http://fedex.com/ws/ship/v13")]
+    public partial class CompletedShipmentDetail {
+        private ShipmentOperationalDetail operationalDetailField;
+        private CompletedPackageDetail[] completedPackageDetailsField;
+
+        public ShipmentOperationalDetail OperationalDetail {
+            get {
+                return this.operationalDetailField;
+            }
+            set {
+                this.operationalDetailField = value;
+            }
+        }
+
+        [XmlElementAttribute("CompletedPackageDetails")]
+        public CompletedPackageDetail[] CompletedPackageDetails {
+            get {
+                return this.completedPackageDetailsField;
+            }
+            set {
+                this.completedPackageDetailsField = value;
+            }
+        }
+    }
+}

@@ -1,0 +1,35 @@
+using System;
+using System.CodeDom.Compiler;
+using System.Web.Services;
+using System.Web.Services.Protocols;
+using System.Xml.Serialization;
+
+namespace Zenrovik.WithoutWire.Common.Shippers.FedExWebService {
+    [GeneratedCodeAttribute("System.Xml", "4.0.30319.1015")]
+    [SerializableAttribute()]
+    [System.Diagnostics.DebuggerStepThroughAttribute()]
+    [System.ComponentModel.DesignerCategoryAttribute("code")]
+    [XmlTypeAttribute(Namespace="http://fedex.com/ws/ship/v13")]
+    public partial class ContactAndAddress {
+        private Contact contactField;
+        private Address addressField;
+
+        public Contact Contact {
+            get {
+                return this.contactField;
+            }
+            set {
+                this.contactField = value;
+            }
+        }
+
+        public Address Address {
+            get {
+                return this.addressField;
+            }
+            set {
+                this.addressField = value;
+            }
+        }
+    }
+}

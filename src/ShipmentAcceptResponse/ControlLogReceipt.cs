@@ -1,0 +1,24 @@
+using System.CodeDom.Compiler;
+using System.ComponentModel;
+using System.Xml.Serialization;
+namespace Zenrovik.WithoutWire.Common.Shippers.ShipmentAcceptResponse {
+[System.SerializableAttribute()]
+[System.Xml.Serialization.XmlTypeAttribute(AnonymousType=true)]
+[System.Xml.Serialization.XmlRootAttribute(Namespace="", IsNullable=false)]
+[System.ComponentModel.DesignerCategoryAttribute("code")]
+[GeneratedCodeAttribute("xsd", "2.0.50727.42")]
+[System.Diagnostics.DebuggerStepThroughAttribute()]
+public class ControlLogReceipt {
+    
+    private string graphicImageField;
+    
+    public string GraphicImage {
+        get {
+            return this.graphicImageField;
+        }
+        set {
+            this.graphicImageField = value;
+        }
+    }
+}
+}

@@ -1,0 +1,22 @@
+using System.CodeDom.Compiler;
+using System.ComponentModel;
+using System.Xml.Serialization;
+namespace Zenrovik.WithoutWire.Common.Shippers.TrackResponse {
+[System.SerializableAttribute()]
+[System.ComponentModel.DesignerCategoryAttribute("code")]
+[GeneratedCodeAttribute("xsd", "2.0.50727.42")]
+[System.Diagnostics.DebuggerStepThroughAttribute()]
+public class ShipmentType {
+    
+    private string scheduledDeliveryDateField;
+    
+    public string ScheduledDeliveryDate {
+        get {
+            return this.scheduledDeliveryDateField;
+        }
+        set {
+            this.scheduledDeliveryDateField = value;
+        }
+    }
+}
+}
