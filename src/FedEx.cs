@@ -759,9 +759,11 @@ namespace Zenrovik.WithoutWire.Common.Shippers
                                 // 1.5 lb × 2 adds 3 lb to the earlier total.
                                 commodity.Weight.Value = previousWeight + (lpDetailsInfo.GrossWeight * lpDetailsInfo.Quantity);
                                 commodity.Weight.Units = WeightUnits.LB;
+                                decimal previousValue = commodity.CustomsValue.Amount;
                                 commodity.CustomsValue = new Money();
                                 commodity.CustomsValue.Currency = "USD";
-                                commodity.CustomsValue.Amount = lpDetailsInfo.StandardCost*lpDetailsInfo.Quantity;
+                                commodity.CustomsValue.Amount = previousValue + lpDetailsInfo.StandardCost*lpDetailsInfo.Quantity;
+                                totalCustomValue += lpDetailsInfo.StandardCost*lpDetailsInfo.Quantity;
                                 add = false;
                             }
                         }
@@ -778,8 +780,8 @@ namespace Zenrovik.WithoutWire.Common.Shippers
                         commodity.CustomsValue = new Money();
                         commodity.CustomsValue.Currency = "USD";
                         commodity.CustomsValue.Amount = lpDetailsInfo.StandardCost*lpDetailsInfo.Quantity;
-                        // The shipment customs value is summed here, when each commodity is first
-                        // created.
+                        // The shipment customs value sums every line's value, here and where a
+                        // line merges into a commodity.
                         totalCustomValue += commodity.CustomsValue.Amount;
 
                         commodity.Weight = new Weight();

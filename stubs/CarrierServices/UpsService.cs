@@ -70,14 +70,15 @@ namespace CarrierServices
                     if (accepted.ContainsKey(id))
                         return Error(root, "120001", "Shipment " + id + " has already been accepted", "ShipmentDigest");
                     string service = V(shipment, "Service/Code");
-                    accepted[id] = DateTime.Today.AddDays(Rate(service)[0]);
+                    // Mail Innovations shipments are tracked by the postal service, not by Track.
+                    accepted[id] = service.StartsWith("M") ? DateTime.MinValue : DateTime.Today.AddDays(Rate(service)[0]);
                     return Ok(root, new XElement("ShipmentResults", Charges(shipment), new XElement("ShipmentIdentificationNumber", id),
                         shipment.SelectNodes("Package").Cast<XmlNode>().Select((p, i) => Package(Tracking(shipment, seq + i),
                             service.StartsWith("M") ? Pic(seq + i) : null))));
                 case "Track":
                     id = V(request, "ShipmentIdentificationNumber|TrackingNumber");
                     DateTime date;
-                    if (!accepted.TryGetValue(id, out date))
+                    if (!accepted.TryGetValue(id, out date) || date == DateTime.MinValue)
                         return Error(root, "151044", "No tracking information available for " + id, null);
                     return Ok(root, new XElement("Shipment", new XElement("ShipmentIdentificationNumber", id),
                         new XElement("ScheduledDeliveryDate", date.ToString("yyyyMMdd", Inv))));
