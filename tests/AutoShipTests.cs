@@ -74,7 +74,7 @@ namespace Shippers.Tests
             Assert.Equal(2L, TestDb.Scalar("SELECT COUNT(*) FROM ShippingLabel WHERE ContentType = 2"));
             Assert.Equal(0L, TestDb.Scalar("SELECT COUNT(*) FROM ShippingLabel WHERE ContentType <> 2"));
             Assert.NotNull(TestDb.Scalar("SELECT BOLImage FROM Orders WHERE TrackingNumber IS NOT NULL"));
-            Assert.Equal(1, Regex.Matches(Printed(orderID), "%PDF").Count);
+            Assert.Single(Regex.Matches(Printed(orderID), "%PDF"));
         }
 
         [Fact]
