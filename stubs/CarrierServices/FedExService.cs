@@ -40,21 +40,8 @@ namespace CarrierServices
             XmlDocument doc = new XmlDocument();
             XmlNamespaceManager ns = new XmlNamespaceManager(doc.NameTable);
             ns.AddNamespace("v", V13);
-            XmlNode request = null;
-            try
-            {
-                doc.LoadXml(body);
-                request = doc.SelectSingleNode("/*/*/v:ProcessShipmentRequest", ns);
-            }
-            catch (XmlException)
-            {
-            }
-            if (request == null)
-            {
-                Send(context, 500, "<soap:Fault><faultcode>soap:Client</faultcode><faultstring>processShipment expected"
-                    + "</faultstring><detail><desc>The request is not a SOAP processShipment request.</desc></detail></soap:Fault>");
-                return;
-            }
+            doc.LoadXml(body);
+            XmlNode request = doc.SelectSingleNode("/*/*/v:ProcessShipmentRequest", ns);
             Func<string, string> get = path =>
             {
                 XmlNode n = request.SelectSingleNode(path.Replace("/", "/v:").Substring(1), ns);
@@ -72,7 +59,7 @@ namespace CarrierServices
             if (error != null)
             {
                 string[] parts = error.Split(new[] { ':' }, 2);
-                Send(context, 200, Reply("ERROR", parts[0], parts[1], string.Empty));
+                Send(context, Reply("ERROR", parts[0], parts[1], string.Empty));
                 return;
             }
 
@@ -84,7 +71,6 @@ namespace CarrierServices
             DateTime shipDate = stamp.Length >= 10
                 ? DateTime.ParseExact(stamp.Substring(0, 10), "yyyy-MM-dd", CultureInfo.InvariantCulture)
                 : DateTime.Today;
-            string master = get("/RequestedShipment/MasterTrackingId/TrackingNumber");
 
             StringBuilder packages = new StringBuilder();
             foreach (XmlNode item in request.SelectNodes("v:RequestedShipment/v:RequestedPackageLineItems", ns))
@@ -94,35 +80,28 @@ namespace CarrierServices
                 decimal billed = Math.Max(1, Math.Ceiling(weight));
                 decimal charge = rate[1] + rate[2] * billed;
                 string tracking = Interlocked.Increment(ref lastTrackingNumber).ToString(CultureInfo.InvariantCulture);
-                if (master == string.Empty)
-                    master = tracking;
-                XmlNode sequence = item.SelectSingleNode("v:SequenceNumber", ns);
-                packages.Append("<CompletedPackageDetails><SequenceNumber>" + (sequence == null ? "1" : sequence.InnerText)
-                    + "</SequenceNumber><TrackingIds><TrackingNumber>" + tracking + "</TrackingNumber></TrackingIds>"
+                packages.Append("<CompletedPackageDetails><TrackingIds><TrackingNumber>" + tracking + "</TrackingNumber></TrackingIds>"
                     + "<PackageRating><PackageRateDetails><BillingWeight><Units>LB</Units><Value>"
                     + billed.ToString(CultureInfo.InvariantCulture) + "</Value></BillingWeight><NetCharge><Currency>USD"
                     + "</Currency><Amount>" + charge.ToString("0.00", CultureInfo.InvariantCulture) + "</Amount></NetCharge>"
-                    + "</PackageRateDetails></PackageRating><Label><Parts><DocumentPartSequenceNumber>1</DocumentPartSequenceNumber>"
-                    + "<Image>" + Convert.ToBase64String(Label(tracking)) + "</Image></Parts></Label></CompletedPackageDetails>");
+                    + "</PackageRateDetails></PackageRating><Label><Parts><Image>" + Convert.ToBase64String(Label(tracking)) + "</Image></Parts></Label></CompletedPackageDetails>");
             }
-            string detail = "<CompletedShipmentDetail><MasterTrackingId><TrackingNumber>" + master
-                + "</TrackingNumber></MasterTrackingId><OperationalDetail><CommitDate>"
+            string detail = "<CompletedShipmentDetail><OperationalDetail><CommitDate>"
                 + shipDate.AddDays((double)rate[0]).ToString("yyyy-MM-dd", CultureInfo.InvariantCulture)
                 + "</CommitDate></OperationalDetail>" + packages + "</CompletedShipmentDetail>";
-            Send(context, 200, Reply("SUCCESS", "0000", "Success", detail));
+            Send(context, Reply("SUCCESS", "0000", "Success", detail));
         }
 
         private static string Reply(string severity, string code, string message, string detail)
         {
             return "<ProcessShipmentReply xmlns=\"" + V13 + "\"><HighestSeverity>" + severity + "</HighestSeverity>"
-                + "<Notifications><Severity>" + severity + "</Severity><Source>ship</Source><Code>" + code + "</Code>"
-                + "<Message>" + message + "</Message></Notifications><Version><ServiceId>ship</ServiceId><Major>13</Major>"
-                + "<Intermediate>0</Intermediate><Minor>0</Minor></Version>" + detail + "</ProcessShipmentReply>";
+                + "<Notifications><Severity>" + severity + "</Severity><Code>" + code + "</Code>"
+                + "<Message>" + message + "</Message></Notifications>" + detail + "</ProcessShipmentReply>";
         }
 
-        private static void Send(HttpListenerContext context, int status, string content)
+        private static void Send(HttpListenerContext context, string content)
         {
-            CarrierServer.Reply(context, status, "text/xml; charset=utf-8", Encoding.UTF8.GetBytes(
+            CarrierServer.Reply(context, 200, "text/xml; charset=utf-8", Encoding.UTF8.GetBytes(
                 "<?xml version=\"1.0\" encoding=\"utf-8\"?><soap:Envelope xmlns:soap=\"http://schemas.xmlsoap.org/soap/envelope/\">"
                 + "<soap:Body>" + content + "</soap:Body></soap:Envelope>"));
         }

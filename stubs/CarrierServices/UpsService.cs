@@ -34,7 +34,7 @@ namespace CarrierServices
             lock (accepted)
             {
                 try { reply = Answer(root, action, body); }
-                catch (Exception ex) { reply = Error(root, "10002", ex.Message, null); }
+                catch (Exception ex) { reply = Error(root, ex.Message, null); }
             }
             CarrierServer.Reply(context, 200, "text/xml",
                 Encoding.UTF8.GetBytes("<?xml version=\"1.0\"?>" + reply.ToString(SaveOptions.DisableFormatting)));
@@ -45,9 +45,9 @@ namespace CarrierServices
             int end = body.IndexOf("</AccessRequest>", StringComparison.Ordinal);
             XmlNode access = end < 0 ? null : Load(body.Substring(0, end += 16));
             if (V(access, "AccessLicenseNumber") == "")
-                return Error(root, "250003", "Invalid Access License number", null);
+                return Error(root, "Invalid Access License number", null);
             if (V(access, "UserId") == "" || V(access, "Password") == "")
-                return Error(root, "250002", "Invalid Authentication Information.", null);
+                return Error(root, "Invalid Authentication Information.", null);
             XmlNode request = Load(body.Substring(end)), shipment;
             string id;
             int seq;
@@ -56,19 +56,16 @@ namespace CarrierServices
                 case "ShipConfirm":
                     shipment = request.SelectSingleNode("Shipment");
                     if (V(shipment, "ShipTo/Address/PostalCode") == "")
-                        return Error(root, "120802", "Missing or invalid ship to postal code", "ShipTo/Address/PostalCode");
+                        return Error(root, "Missing or invalid ship to postal code", "ShipTo/Address/PostalCode");
                     seq = sequence + 1;
                     sequence += Math.Max(1, shipment.SelectNodes("Package").Count);
-                    return Ok(root, Charges(shipment), new XElement("ShipmentIdentificationNumber", Tracking(shipment, seq)),
-                        new XElement("ShipmentDigest", Convert.ToBase64String(Encoding.UTF8.GetBytes(seq + " " + shipment.OuterXml))));
+                    return Ok(root, new XElement("ShipmentDigest", Convert.ToBase64String(Encoding.UTF8.GetBytes(seq + " " + shipment.OuterXml))));
                 case "ShipAccept":
                     string digest = Encoding.UTF8.GetString(Convert.FromBase64String(V(request, "ShipmentDigest")));
                     int space = digest.IndexOf(' ');
                     seq = int.Parse(digest.Substring(0, Math.Max(0, space)), Inv);
                     shipment = Load(digest.Substring(space + 1));
                     id = Tracking(shipment, seq);
-                    if (accepted.ContainsKey(id))
-                        return Error(root, "120001", "Shipment " + id + " has already been accepted", "ShipmentDigest");
                     string service = V(shipment, "Service/Code");
                     // Mail Innovations shipments are tracked by the postal service, not by Track.
                     accepted[id] = service.StartsWith("M") ? DateTime.MinValue : DateTime.Today.AddDays(Rate(service)[0]);
@@ -76,18 +73,17 @@ namespace CarrierServices
                         shipment.SelectNodes("Package").Cast<XmlNode>().Select((p, i) => Package(Tracking(shipment, seq + i),
                             service.StartsWith("M") ? Pic(seq + i) : null))));
                 case "Track":
-                    id = V(request, "ShipmentIdentificationNumber|TrackingNumber");
+                    id = V(request, "ShipmentIdentificationNumber");
                     DateTime date;
                     if (!accepted.TryGetValue(id, out date) || date == DateTime.MinValue)
-                        return Error(root, "151044", "No tracking information available for " + id, null);
-                    return Ok(root, new XElement("Shipment", new XElement("ShipmentIdentificationNumber", id),
+                        return Error(root, "No tracking information available for " + id, null);
+                    return Ok(root, new XElement("Shipment",
                         new XElement("ScheduledDeliveryDate", date.ToString("yyyyMMdd", Inv))));
                 default:
                     id = V(request, "ShipmentIdentificationNumber");
                     if (!accepted.Remove(id))
-                        return Error(root, "190117", "No shipment found to void for " + id, "ShipmentIdentificationNumber");
-                    XElement success = new XElement("Code", 1), text = new XElement("Description", "Success");
-                    return Ok(root, new XElement("Status", new XElement("StatusType", success, text), new XElement("StatusCode", success, text)));
+                        return Error(root, "No shipment found to void for " + id, "ShipmentIdentificationNumber");
+                    return Ok(root, new XElement("Status", new XElement("StatusCode", new XElement("Code", 1))));
             }
         }
 
@@ -106,15 +102,13 @@ namespace CarrierServices
 
         private static XElement Ok(string root, params object[] content)
         {
-            return new XElement(root, new XElement("Response", new XElement("ResponseStatusCode", 1),
-                new XElement("ResponseStatusDescription", "Success")), content);
+            return new XElement(root, new XElement("Response", new XElement("ResponseStatusCode", 1)), content);
         }
 
-        private static XElement Error(string root, string code, string description, string location)
+        private static XElement Error(string root, string description, string location)
         {
             return new XElement(root, new XElement("Response", new XElement("ResponseStatusCode", 0),
-                new XElement("ResponseStatusDescription", "Failure"), new XElement("Error", new XElement("ErrorSeverity", "Hard"),
-                    new XElement("ErrorCode", code), new XElement("ErrorDescription", description),
+                new XElement("Error", new XElement("ErrorDescription", description),
                     location == null ? null : new XElement("ErrorLocation", new XElement("ErrorLocationElementName", location)))));
         }
 
@@ -142,7 +136,7 @@ namespace CarrierServices
             {
                 if (!double.TryParse(V(package, "PackageWeight/Weight"), NumberStyles.Float, Inv, out weight))
                     throw new FormatException("Missing or invalid package weight");
-                pounds += service.StartsWith("M") || V(package, "PackageWeight/UnitOfMeasurement/Code").StartsWith("OZ") ? weight / 16 : weight;
+                pounds += service.StartsWith("M") ? weight / 16 : weight;
                 count++;
             }
             double billed = Math.Ceiling(pounds);
@@ -150,14 +144,9 @@ namespace CarrierServices
             string total = (count * rate[1] + billed * rate[2]).ToString("F2", Inv);
             return new object[]
             {
-                new XElement("ShipmentCharges", Money("TransportationCharges", total), Money("ServiceOptionsCharges", "0.00"), Money("TotalCharges", total)),
-                new XElement("BillingWeight", new XElement("UnitOfMeasurement", new XElement("Code", "LBS")), new XElement("Weight", billed.ToString("0.0", Inv)))
+                new XElement("ShipmentCharges", new XElement("TotalCharges", new XElement("CurrencyCode", "USD"), new XElement("MonetaryValue", total))),
+                new XElement("BillingWeight", new XElement("Weight", billed.ToString("0.0", Inv)))
             };
-        }
-
-        private static XElement Money(string name, string value)
-        {
-            return new XElement(name, new XElement("CurrencyCode", "USD"), new XElement("MonetaryValue", value));
         }
 
         // 1Z + shipper number (6) + service code (2) + sequence (7) + UPS check digit
@@ -203,7 +192,7 @@ namespace CarrierServices
                 label = Convert.ToBase64String(stream.ToArray());
             }
             return new XElement("PackageResults", new XElement("TrackingNumber", trackingNumber),
-                new XElement("LabelImage", new XElement("LabelImageFormat", new XElement("Code", "GIF")), new XElement("GraphicImage", label)),
+                new XElement("LabelImage", new XElement("GraphicImage", label)),
                 pic == null ? null : new XElement("USPSPICNumber", pic));
         }
     }
