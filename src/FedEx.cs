@@ -289,8 +289,9 @@ namespace Zenrovik.WithoutWire.Common.Shippers
             foreach (Package package in shipment.Packages)
             {
                 // Weights from every package, including later children, are summed. For example,
-                // 2.5, 1.2 and 0 add up to 3.7 lb. A null package here would throw.
-                request.RequestedShipment.TotalWeight.Value += (decimal) package.Weight;
+                // 2.5, 1.2 and 0 add up to 3.7 lb. A null package is skipped, as the ship loop does.
+                if (package != null)
+                    request.RequestedShipment.TotalWeight.Value += (decimal) package.Weight;
             }
 
             // weight should never be 0, since the service will blow up if this happens
@@ -506,8 +507,8 @@ namespace Zenrovik.WithoutWire.Common.Shippers
                         new HoldAtLocationDetail();
                     request.RequestedShipment.SpecialServicesRequested.HoldAtLocationDetail.PhoneNumber =
                         shipment.Recipient.Phone;
-                    // The hold location reuses the recipient's street lines and contact name. The
-                    // country is the raw recipient value here, not the "US" mapping applied above.
+                    // The hold location reuses the recipient's street lines, contact name and the
+                    // country code mapped above.
                     request.RequestedShipment.SpecialServicesRequested.HoldAtLocationDetail.LocationContactAndAddress =
                         new ContactAndAddress
                         {
@@ -518,7 +519,7 @@ namespace Zenrovik.WithoutWire.Common.Shippers
                                 City = shipment.Recipient.City,
                                 StateOrProvinceCode = shipment.Recipient.State,
                                 PostalCode = shipment.Recipient.ZipCode,
-                                CountryCode = shipment.Recipient.Country
+                                CountryCode = request.RequestedShipment.Recipient.Address.CountryCode
                             
                             }
                         };
@@ -663,7 +664,7 @@ namespace Zenrovik.WithoutWire.Common.Shippers
                                 (invoiceNumber.Length > 40) ? 40 : invoiceNumber.Length);
 
                             // This is the same 40-character rule as the default invoice reference.
-                            customerRef.Value = string.Format(invoiceNumber);
+                            customerRef.Value = invoiceNumber;
                         }
                         else
                         {
@@ -740,6 +741,8 @@ namespace Zenrovik.WithoutWire.Common.Shippers
             // null value in any of these fields on an existing commodity makes Equals throw.
             foreach (Package package in shipment.Packages)
             {
+                if (package == null)
+                    continue;
                 foreach (LPDetailsInfo lpDetailsInfo in package.LPDetailsInfos)
                 {
                     bool add = true;
@@ -803,6 +806,8 @@ namespace Zenrovik.WithoutWire.Common.Shippers
                 int numberOfPiecesCount = 0;
                 foreach (Package package in shipment.Packages)
                 {
+                    if (package == null)
+                        continue;
                     foreach (LPDetailsInfo lpDetailsInfo in package.LPDetailsInfos)
                     {
                         if (commodity.Description.Equals(lpDetailsInfo.ItemGenericDescription, StringComparison.OrdinalIgnoreCase)
@@ -842,9 +847,9 @@ namespace Zenrovik.WithoutWire.Common.Shippers
             {
                 // The commit date is preferred, then the delivery date. With neither, the estimate
                 // is the ship date plus 7 days: a ship date of the 3rd gives the 10th.
-                if (completedShipmentDetail.OperationalDetail.CommitDateSpecified)
+                if (completedShipmentDetail.OperationalDetail?.CommitDateSpecified == true)
                     packageShipmentInfo.DeliveryDate = completedShipmentDetail.OperationalDetail.CommitDate;
-                else if (completedShipmentDetail.OperationalDetail.DeliveryDateSpecified)
+                else if (completedShipmentDetail.OperationalDetail?.DeliveryDateSpecified == true)
                     packageShipmentInfo.DeliveryDate = completedShipmentDetail.OperationalDetail.DeliveryDate;
                 else
                     packageShipmentInfo.DeliveryDate = shipDate.AddDays(7);

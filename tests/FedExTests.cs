@@ -134,6 +134,24 @@ namespace Shippers.Tests
         }
 
         [Fact]
+        public void NullPackageEntryIsLeftOutOfWeightAndCustomsAsTheShipLoopSkipsIt()
+        {
+            int shirt = TestDb.Item("Shirt", 1.5m);
+            int orderID = Order("2701", "Intl", new[] { shirt, 2 }, new[] { shirt, 1 });
+            TestDb.Scalar("UPDATE Orders SET Country = 'MX' WHERE OrderID = @p0", orderID);
+            Shipment shipment = Shipment(orderID);
+            shipment.Packages = new[] { shipment.Packages[0], null, shipment.Packages[1] };
+
+            ShippedShipmentInfo ssi = Send(shipment);
+
+            List<XmlNode> sent = Sent();
+            Assert.Equal(new[] { "1", "3" }, sent.Select(r => Text(r, "RequestedPackageLineItems/SequenceNumber")));
+            Assert.Null(ssi.Packages[1]);
+            Assert.Equal("4.5", Text(sent[0], "TotalWeight/Value"));
+            Assert.Equal("37.5", Text(Nodes(sent[0], "CustomsClearanceDetail").First(), "CustomsValue/Amount"));
+        }
+
+        [Fact]
         public void ThirdPartyBillingDistributorPaysOtherwiseTheShipperAccount()
         {
             int shirt = TestDb.Item("Shirt", 1m);
@@ -165,6 +183,7 @@ namespace Shippers.Tests
             Assert.Equal("FEDEX_GROUND", Text(hold, "ServiceType"));
             Assert.Equal(new[] { "EMAIL_NOTIFICATION", "HOLD_AT_LOCATION" }, Texts(hold, "SpecialServicesRequested/SpecialServiceTypes"));
             Assert.Equal("217-555-0199", Text(hold, "SpecialServicesRequested/HoldAtLocationDetail/PhoneNumber"));
+            Assert.Equal("US", Text(hold, "SpecialServicesRequested/HoldAtLocationDetail/LocationContactAndAddress/Address/CountryCode"));
             Assert.Equal(new[] { "SHIPPER dock@example.com ON_EXCEPTION", "RECIPIENT buyer@example.com ON_SHIPMENT" }, notices(hold));
 
             int orderID = Order("2402", "Ground", new[] { shirt, 1 });
