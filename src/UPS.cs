@@ -3,6 +3,7 @@ using System.Collections.Generic;
 using System.Data;
 using System.Drawing;
 using System.Drawing.Imaging;
+using System.Globalization;
 using System.IO;
 using System.Linq;
 using System.Net;
@@ -350,7 +351,7 @@ namespace Zenrovik.WithoutWire.Common.Shippers
                         double invoiceLineTotal = 0;
                         foreach (Package package in shipment.Packages)
                             invoiceLineTotal += Convert.ToDouble(package.InsuredValue);
-                        shipmentConfirmRequest.Shipment.InvoiceLineTotal.MonetaryValue = invoiceLineTotal.ToString();
+                        shipmentConfirmRequest.Shipment.InvoiceLineTotal.MonetaryValue = invoiceLineTotal.ToString(CultureInfo.InvariantCulture);
                     }
                 }
                 int packageNumber = 0;
@@ -471,7 +472,7 @@ namespace Zenrovik.WithoutWire.Common.Shippers
                     {
                         // Other services send the weight as given, with a minimum of 0.1. For
                         // example, 0.05 is sent as "0.1".
-                        shipmentConfirmRequest.Shipment.Package[packageNumber].PackageWeight.Weight = package.Weight < .1 ? "0.1" : package.Weight.ToString();
+                        shipmentConfirmRequest.Shipment.Package[packageNumber].PackageWeight.Weight = package.Weight < .1 ? "0.1" : package.Weight.ToString(CultureInfo.InvariantCulture);
                         // Dimensions are sent only when RequireBoxSize is set, and only for
                         // services other than Mail Innovations.
                         if (RequireBoxSize)
@@ -491,7 +492,7 @@ namespace Zenrovik.WithoutWire.Common.Shippers
                         // insured value in USD, with type code "01".
                         shipmentConfirmRequest.Shipment.Package[packageNumber].PackageServiceOptions.InsuredValue.Type.Code = "01";
                         shipmentConfirmRequest.Shipment.Package[packageNumber].PackageServiceOptions.InsuredValue.CurrencyCode = "USD";
-                        shipmentConfirmRequest.Shipment.Package[packageNumber].PackageServiceOptions.InsuredValue.MonetaryValue = package.InsuredValue.ToString();
+                        shipmentConfirmRequest.Shipment.Package[packageNumber].PackageServiceOptions.InsuredValue.MonetaryValue = package.InsuredValue.ToString(CultureInfo.InvariantCulture);
                     }
                     packageNumber++;
                 }
@@ -577,8 +578,8 @@ namespace Zenrovik.WithoutWire.Common.Shippers
                 else
                 {
                     shippedShipmentInfo.Shipment.Weight = shipmentAcceptResponse.ShipmentResults.BillingWeight.Weight;
-                    // The total charge is parsed with the current culture's number format.
-                    shippedShipmentInfo.Shipment.Cost = float.Parse(shipmentAcceptResponse.ShipmentResults.ShipmentCharges.TotalCharges.MonetaryValue);
+                    // The total charge is parsed as the service writes it, with a dot for decimals.
+                    shippedShipmentInfo.Shipment.Cost = float.Parse(shipmentAcceptResponse.ShipmentResults.ShipmentCharges.TotalCharges.MonetaryValue, CultureInfo.InvariantCulture);
                     shippedShipmentInfo.Shipment.TrackingNumber = shipmentAcceptResponse.ShipmentResults.ShipmentIdentificationNumber;
                 }
 
@@ -668,8 +669,14 @@ namespace Zenrovik.WithoutWire.Common.Shippers
             Log(string.Format("{0} Request.xml", reference), xml);
             XmlReader xmlReader = TransmitXml(GetUserAccessXml() + xml, "Void");            
             XmlDocument xmlDocument = new XmlDocument();
-            xmlDocument.Load(xmlReader);
-            xmlReader.Close();
+            try
+            {
+                xmlDocument.Load(xmlReader);
+            }
+            finally
+            {
+                xmlReader.Close();
+            }
             Log(string.Format("{0} Response.xml", reference), xmlDocument.OuterXml);
             
             return xmlDocument.OuterXml;
@@ -700,10 +707,17 @@ namespace Zenrovik.WithoutWire.Common.Shippers
             // This must run before Deserialize. In debug mode it reads the whole response and
             // swaps xmlTextReader for a fresh one, and reversing the order would leave nothing to
             // log.
-            Log(string.Format("{0} {1} Response.xml", action, _shipCounter), ref xmlTextReader);
+            T response;
+            try
+            {
+                Log(string.Format("{0} {1} Response.xml", action, _shipCounter), ref xmlTextReader);
 
-            T response = (T)xmlSerializer.Deserialize(xmlTextReader);
-            xmlTextReader.Close();
+                response = (T)xmlSerializer.Deserialize(xmlTextReader);
+            }
+            finally
+            {
+                xmlTextReader.Close();
+            }
 
             return response;
         }
@@ -843,13 +857,15 @@ namespace Zenrovik.WithoutWire.Common.Shippers
 
         byte[] RotateGIF(byte[] source)
         {
-            MemoryStream outputStream = new MemoryStream();
-            MemoryStream inputStream = new MemoryStream(source);
-            Image pic = Image.FromStream(inputStream);
-            // The label is rotated 90 degrees clockwise and saved again as GIF.
-            pic.RotateFlip(RotateFlipType.Rotate90FlipNone);
-            pic.Save(outputStream, ImageFormat.Gif);
-            return outputStream.ToArray();
+            using (MemoryStream outputStream = new MemoryStream())
+            using (MemoryStream inputStream = new MemoryStream(source))
+            using (Image pic = Image.FromStream(inputStream))
+            {
+                // The label is rotated 90 degrees clockwise and saved again as GIF.
+                pic.RotateFlip(RotateFlipType.Rotate90FlipNone);
+                pic.Save(outputStream, ImageFormat.Gif);
+                return outputStream.ToArray();
+            }
         }
         #endregion
     }
