@@ -1,4 +1,5 @@
 using System;
+using System.Globalization;
 using System.IO;
 using System.Net;
 using System.Text;
@@ -176,14 +177,16 @@ namespace Zenrovik.WithoutWire.Common.Shippers.Actual_Shippers.ABF
         {
             Uri uri = new Uri(serviceUrl + "?" + requestString);
             WebRequest req = WebRequest.Create(uri);
-            HttpWebResponse response = (HttpWebResponse)req.GetResponse();
-            Stream dataStream = response.GetResponseStream();
-            StreamReader reader = new StreamReader(dataStream);
-            string responseFromServer = reader.ReadToEnd();
-            reader.Close();
-            dataStream.Close();
-            response.Close();
-            return responseFromServer;             
+            using (HttpWebResponse response = (HttpWebResponse)req.GetResponse())
+            {
+                Stream dataStream = response.GetResponseStream();
+                StreamReader reader = new StreamReader(dataStream);
+                string responseFromServer = reader.ReadToEnd();
+                reader.Close();
+                dataStream.Close();
+                response.Close();
+                return responseFromServer;             
+            }
         
         }
 
@@ -284,7 +287,7 @@ namespace Zenrovik.WithoutWire.Common.Shippers.Actual_Shippers.ABF
             sbFedExXML.Append("&ConsPhone=" + Uri.EscapeDataString(shipment.Recipient.Phone));
             sbFedExXML.Append("&ConsEmail=" + Uri.EscapeDataString(shipment.Recipient.Email));
             //Ship Date
-            sbFedExXML.Append("&ShipDate=" + Uri.EscapeDataString(DateTime.Today.ToString("MM/dd/yyyy")));
+            sbFedExXML.Append("&ShipDate=" + Uri.EscapeDataString(DateTime.Today.ToString("MM/dd/yyyy", CultureInfo.InvariantCulture)));
             //Pro Number Auto-assign
             sbFedExXML.Append("&ProAutoAssign=Y");
             //Optionals     
@@ -331,7 +334,7 @@ namespace Zenrovik.WithoutWire.Common.Shippers.Actual_Shippers.ABF
                         sbFedExXML.Append("&CRN1=" + Uri.EscapeDataString(shipment.Order.CustomerReferenceNumber));
                         break;
                     case "CustomerClass":
-                        sbFedExXML.Append("&CRN1=" + Uri.EscapeDataString(shipment.Order.CustomerClass));
+                        sbFedExXML.Append("&CRN2=" + Uri.EscapeDataString(shipment.Order.CustomerClass));
                         break;
                 }
             }
@@ -391,7 +394,7 @@ namespace Zenrovik.WithoutWire.Common.Shippers.Actual_Shippers.ABF
                 // Piece Type
                 sbFedExXML.Append(string.Format("&PT{0}=CTN", packageNum));
                 // Weight
-                sbFedExXML.Append(string.Format("&WT{0}={1}", packageNum, packages[i].Weight));
+                sbFedExXML.Append(string.Format(CultureInfo.InvariantCulture, "&WT{0}={1}", packageNum, packages[i].Weight));
                 // Rate Class
                 sbFedExXML.Append(string.Format("&CL{0}={1}", packageNum, packages[i].Class));
                 // Cubic Feet
