@@ -301,12 +301,11 @@ namespace Zenrovik.WithoutWire.Common.Shippers{
         /// Identifies whether a shipment is international, based on the recipient country
         /// </summary>
         /// <param name="country">The recipient's country</param>
-        /// <returns>False if the country is empty or contains US, otherwise true</returns>
+        /// <returns>False if the country is empty, US or USA, otherwise true</returns>
         public static bool IsInternationalShipment(string country)
         {
-            // A substring check, so any country text containing "US" counts as domestic.
             if (String.IsNullOrEmpty(country)
-                || country.Contains("US") || country.Contains("USA"))
+                || country == "US" || country == "USA")
             {
                 return false;
             }
@@ -324,12 +323,12 @@ namespace Zenrovik.WithoutWire.Common.Shippers{
         /// <returns>False if both countries are empty, or both parse to US or both parse to CA. True otherwise</returns>
         public static bool IsInternationalShipment(string shipperCountry, string recipientCountry)
         {
-            // Substring matching: "USA" and "US" match each other, and any two values both
-            // containing "CA" count as local; only one of the two being empty is international.
+            // "US" and "USA" parse to US, "CA" and "Canada" to CA, in any case; only one of the two
+            // being empty is international.
             if ((String.IsNullOrEmpty(shipperCountry) && String.IsNullOrEmpty(recipientCountry)) //if both are empty, treat as local
                 || (!String.IsNullOrEmpty(shipperCountry) && !String.IsNullOrEmpty(recipientCountry)
-                    && ((shipperCountry.ToUpper().Contains("US") && recipientCountry.ToUpper().Contains("US"))
-                        || (shipperCountry.ToUpper().Contains("CA") && recipientCountry.ToUpper().Contains("CA")))))
+                    && ((new[] { "US", "USA" }.Contains(shipperCountry.ToUpper()) && new[] { "US", "USA" }.Contains(recipientCountry.ToUpper()))
+                        || (new[] { "CA", "CANADA" }.Contains(shipperCountry.ToUpper()) && new[] { "CA", "CANADA" }.Contains(recipientCountry.ToUpper())))))
             {
                 return false;
             }
