@@ -87,21 +87,21 @@ namespace Zenrovik.WithoutWire.Common.Shippers{
                             
                             //Update Container Weight
                             int lastContainer = 0;
-                            foreach (Package package1 in shipment.Packages)
+                            foreach (Package package in shipment.Packages)
                             {
                                 // Compares only with the previous package, so a container whose
                                 // packages are not adjacent has its total written more than once,
                                 // with the same sum.
-                                if (lastContainer != package1.OrderContainerID)
+                                if (lastContainer != package.OrderContainerID)
                                 {
-                                    float sum = shipment.Packages.Where(licensePlate1 => licensePlate1.OrderContainerID == package1.OrderContainerID).Sum(licensePlate1 => licensePlate1.Weight);
-                                    OrderContainer.UpdateActualContainerWeight(package1.OrderContainerID, sum);
-                                    lastContainer = package1.OrderContainerID;
+                                    float sum = shipment.Packages.Where(licensePlate => licensePlate.OrderContainerID == package.OrderContainerID).Sum(licensePlate => licensePlate.Weight);
+                                    OrderContainer.UpdateActualContainerWeight(package.OrderContainerID, sum);
+                                    lastContainer = package.OrderContainerID;
                                 }
                             }
                             //Print Shipping Labels
                             int defaultShippingLabelPrinterID = Order.GetDefaultShippingLabelPrinterID(orderID);
-                            int numOfLabels = shipment.Packages.Count<Package>();
+                            int numOfLabels = shipment.Packages.Length;
                             for (int labelIdx = 0; labelIdx < numOfLabels; labelIdx++)
                             {
                                 PrintShippingLabels(shipment.Packages[labelIdx].OrderLicensePlateID, defaultShippingLabelPrinterID, 1);
