@@ -275,7 +275,7 @@ namespace Zenrovik.WithoutWire.Common.Shippers
             request.RequestedShipment.DropoffType = DropoffType.REGULAR_PICKUP;
             // Hold-at-location is chosen by the method description starting with an uppercase "H".
             // The check is ordinal and case-sensitive.
-            bool isHaloShipment = shipment.Order.ShippingMethodDesc.StartsWith("H");
+            bool isHoldAtLocationShipment = shipment.Order.ShippingMethodDesc.StartsWith("H");
             request.RequestedShipment.ServiceType = StringToServiceType(shipment.Order.ShippingMethod);
             request.RequestedShipment.PackagingType = PackagingType.YOUR_PACKAGING;
 
@@ -284,7 +284,7 @@ namespace Zenrovik.WithoutWire.Common.Shippers
             request.RequestedShipment.TotalWeight.Value = 0;
             request.RequestedShipment.TotalWeight.Units = WeightUnits.LB;
 
-            List<ShipmentSpecialServiceType> shippingChargesType = new List<ShipmentSpecialServiceType>();
+            List<ShipmentSpecialServiceType> specialServiceTypes = new List<ShipmentSpecialServiceType>();
 
             foreach (Package package in shipment.Packages)
             {
@@ -308,7 +308,7 @@ namespace Zenrovik.WithoutWire.Common.Shippers
             else
             {
                 // check to see if the delivery date is more than 10 days ahead
-                System.TimeSpan ts = shipment.Order.DeliveryDate.Value.Date.Subtract(DateTime.Today);
+                TimeSpan ts = shipment.Order.DeliveryDate.Value.Date.Subtract(DateTime.Today);
                 // ts.Days counts whole calendar days from today. A date 11 days out throws. A date
                 // 10 days out is accepted.
                 if (ts.Days > 10)
@@ -318,7 +318,7 @@ namespace Zenrovik.WithoutWire.Common.Shippers
                 // A date later today gives ts.Days = 0. Its time is still used as the timestamp,
                 // but it is not flagged as future-day.
                 if (ts.Days > 0)
-                    shippingChargesType.Add(ShipmentSpecialServiceType.FUTURE_DAY_SHIPMENT);
+                    specialServiceTypes.Add(ShipmentSpecialServiceType.FUTURE_DAY_SHIPMENT);
             }
 
             request.RequestedShipment.Shipper = new Party();
@@ -380,39 +380,39 @@ namespace Zenrovik.WithoutWire.Common.Shippers
 
             request.RequestedShipment.ShippingChargesPayment = new Payment();
 
-            Dictionary<string, string> thirdPartyFraudulentHero =
+            Dictionary<string, string> thirdPartyBillingInfo =
                 Warehouse.Library.Distributor.GetThirdPartyBillingInfo(shipment.TransactionId);
             // Third-party billing applies only when the key is present and its value parses as
             // true. Convert.ToBoolean throws on text other than "True" or "False". All the address
             // and contact keys read below must exist, or the indexer throws.
-            if (thirdPartyFraudulentHero.ContainsKey("IsThirdPartyBilling") &&
-                Convert.ToBoolean(thirdPartyFraudulentHero["IsThirdPartyBilling"]))
+            if (thirdPartyBillingInfo.ContainsKey("IsThirdPartyBilling") &&
+                Convert.ToBoolean(thirdPartyBillingInfo["IsThirdPartyBilling"]))
             {
                 request.RequestedShipment.ShippingChargesPayment.PaymentType = PaymentType.THIRD_PARTY;
                 request.RequestedShipment.ShippingChargesPayment.Payor = new Payor();
                 request.RequestedShipment.ShippingChargesPayment.Payor.ResponsibleParty = new Party();
                 request.RequestedShipment.ShippingChargesPayment.Payor.ResponsibleParty.AccountNumber =
-                    thirdPartyFraudulentHero["AccountNumber"];
+                    thirdPartyBillingInfo["AccountNumber"];
                 request.RequestedShipment.ShippingChargesPayment.Payor.ResponsibleParty.Contact = new Contact();
                 request.RequestedShipment.ShippingChargesPayment.Payor.ResponsibleParty.Contact.PersonName =
-                    thirdPartyFraudulentHero["PersonName"];
+                    thirdPartyBillingInfo["PersonName"];
                 request.RequestedShipment.ShippingChargesPayment.Payor.ResponsibleParty.Contact.CompanyName =
-                    thirdPartyFraudulentHero["CompanyName"];
+                    thirdPartyBillingInfo["CompanyName"];
                 request.RequestedShipment.ShippingChargesPayment.Payor.ResponsibleParty.Contact.PhoneNumber =
-                    thirdPartyFraudulentHero["PhoneNumber"];
+                    thirdPartyBillingInfo["PhoneNumber"];
                 request.RequestedShipment.ShippingChargesPayment.Payor.ResponsibleParty.Contact.EMailAddress =
-                    thirdPartyFraudulentHero["EmailAddress"];
+                    thirdPartyBillingInfo["EmailAddress"];
                 request.RequestedShipment.ShippingChargesPayment.Payor.ResponsibleParty.Address = new Address();
                 request.RequestedShipment.ShippingChargesPayment.Payor.ResponsibleParty.Address.StreetLines =
-                    new[] {thirdPartyFraudulentHero["Address1"], thirdPartyFraudulentHero["Address2"]};
+                    new[] {thirdPartyBillingInfo["Address1"], thirdPartyBillingInfo["Address2"]};
                 request.RequestedShipment.ShippingChargesPayment.Payor.ResponsibleParty.Address.City =
-                    thirdPartyFraudulentHero["City"];
+                    thirdPartyBillingInfo["City"];
                 request.RequestedShipment.ShippingChargesPayment.Payor.ResponsibleParty.Address.StateOrProvinceCode =
-                    thirdPartyFraudulentHero["State"];
+                    thirdPartyBillingInfo["State"];
                 request.RequestedShipment.ShippingChargesPayment.Payor.ResponsibleParty.Address.PostalCode =
-                    thirdPartyFraudulentHero["ZipCode"];
+                    thirdPartyBillingInfo["ZipCode"];
                 request.RequestedShipment.ShippingChargesPayment.Payor.ResponsibleParty.Address.CountryCode =
-                    thirdPartyFraudulentHero["CountryCode"];
+                    thirdPartyBillingInfo["CountryCode"];
             }
             else
             {
@@ -478,19 +478,19 @@ namespace Zenrovik.WithoutWire.Common.Shippers
             // E-mail, future-day and hold-at-location flags are collected first. The services
             // block is attached only if at least one flag is set.
             if (emailNotifyList.Count > 0)
-                shippingChargesType.Add(ShipmentSpecialServiceType.EMAIL_NOTIFICATION);
+                specialServiceTypes.Add(ShipmentSpecialServiceType.EMAIL_NOTIFICATION);
 
             // build special options
-            if (isHaloShipment)
+            if (isHoldAtLocationShipment)
             {
-                shippingChargesType.Add(ShipmentSpecialServiceType.HOLD_AT_LOCATION);
+                specialServiceTypes.Add(ShipmentSpecialServiceType.HOLD_AT_LOCATION);
             }
 
-            if (shippingChargesType.Count > 0)
+            if (specialServiceTypes.Count > 0)
             {
                 request.RequestedShipment.SpecialServicesRequested = new ShipmentSpecialServicesRequested();
                 request.RequestedShipment.SpecialServicesRequested.SpecialServiceTypes =
-                    shippingChargesType.ToArray();
+                    specialServiceTypes.ToArray();
 
                 // add ship notify list
                 if (emailNotifyList.Count > 0)
@@ -501,7 +501,7 @@ namespace Zenrovik.WithoutWire.Common.Shippers
                         emailNotifyList.ToArray();
                 }
 
-                if (isHaloShipment)
+                if (isHoldAtLocationShipment)
                 {
                     request.RequestedShipment.SpecialServicesRequested.HoldAtLocationDetail =
                         new HoldAtLocationDetail();
@@ -819,7 +819,7 @@ namespace Zenrovik.WithoutWire.Common.Shippers
                         }
                     }
                 }
-                commodity.NumberOfPieces = (numberOfPiecesCount).ToString();
+                commodity.NumberOfPieces = numberOfPiecesCount.ToString();
             }
 
             request.RequestedShipment.CustomsClearanceDetail.Commodities = commodities.ToArray();
