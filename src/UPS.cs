@@ -267,11 +267,9 @@ namespace Zenrovik.WithoutWire.Common.Shippers
                     // each package instead, in the package loop.
                     if (shipmentConfirmRequest.Shipment.Shipper.Address.CountryCode != shipmentConfirmRequest.Shipment.ShipTo.Address.CountryCode)
                     {
-                        ShipmentConfirmRequest.ShipmentType shipmentType = shipmentConfirmRequest.Shipment;
-                        ShipmentConfirmRequest.ReferenceNumberType[] shipmentTypeReferenceNumber = new ShipmentConfirmRequest.ReferenceNumberType[2];
-                        shipmentTypeReferenceNumber[0] = new ShipmentConfirmRequest.ReferenceNumberType();
-                        shipmentTypeReferenceNumber[1] = new ShipmentConfirmRequest.ReferenceNumberType();
-                        shipmentType.ReferenceNumber = shipmentTypeReferenceNumber;
+                        shipmentConfirmRequest.Shipment.ReferenceNumber = new ShipmentConfirmRequest.ReferenceNumberType[2];
+                        shipmentConfirmRequest.Shipment.ReferenceNumber[0] = new ShipmentConfirmRequest.ReferenceNumberType();
+                        shipmentConfirmRequest.Shipment.ReferenceNumber[1] = new ShipmentConfirmRequest.ReferenceNumberType();
 
                         // Case 017071 - Do not break down by package or break down by item if co config works
                         if (AutoLPBreakdownByItem || LpBreakdown)
@@ -377,11 +375,9 @@ namespace Zenrovik.WithoutWire.Common.Shippers
                     // Only add the Reference number if Origin and Destination Countries are same
                     if (shipmentConfirmRequest.Shipment.Shipper.Address.CountryCode == shipmentConfirmRequest.Shipment.ShipTo.Address.CountryCode && !shipmentConfirmRequest.Shipment.Service.Code.StartsWith("M"))
                     {
-                        ShipmentConfirmRequest.Package package2 = shipmentConfirmRequest.Shipment.Package[packageNumber];
-                        ShipmentConfirmRequest.ReferenceNumberType[] package2ReferenceNumber = new ShipmentConfirmRequest.ReferenceNumberType[2];
-                        package2ReferenceNumber[0] = new ShipmentConfirmRequest.ReferenceNumberType();
-                        package2ReferenceNumber[1] = new ShipmentConfirmRequest.ReferenceNumberType();
-                        package2.ReferenceNumber = package2ReferenceNumber;
+                        shipmentConfirmRequest.Shipment.Package[packageNumber].ReferenceNumber = new ShipmentConfirmRequest.ReferenceNumberType[2];
+                        shipmentConfirmRequest.Shipment.Package[packageNumber].ReferenceNumber[0] = new ShipmentConfirmRequest.ReferenceNumberType();
+                        shipmentConfirmRequest.Shipment.Package[packageNumber].ReferenceNumber[1] = new ShipmentConfirmRequest.ReferenceNumberType();
                         // Case 017071 - if package or item level LPN is on do not break down by item
                         if (AutoLPBreakdownByItem || LpBreakdown)
                         {
@@ -621,8 +617,8 @@ namespace Zenrovik.WithoutWire.Common.Shippers
                     {
                         shippedShipmentInfo.Shipment.DeliveryDate = shipment.Order.DeliveryDate.Value;
                     }
-                    TrackResponse.ShipmentType shipmentresponse = trackResp.Items[0] as TrackResponse.ShipmentType;
-                    shippedShipmentInfo.Shipment.DeliveryDate = DateTime.ParseExact(shipmentresponse.ScheduledDeliveryDate,
+                    TrackResponse.ShipmentType trackedShipment = trackResp.Items[0] as TrackResponse.ShipmentType;
+                    shippedShipmentInfo.Shipment.DeliveryDate = DateTime.ParseExact(trackedShipment.ScheduledDeliveryDate,
                                                                                     "yyyyMMdd", null);
                 }
                 catch{}
@@ -773,20 +769,20 @@ namespace Zenrovik.WithoutWire.Common.Shippers
             webRequest.Method = "POST";
             // The timeout of 30000 ms is 30 seconds.
             webRequest.Timeout = 30000;
-            string uri1 = ConfigurationManager.AppSettings.Get("ExternalProxyUri");
+            string externalProxyUri = ConfigurationManager.AppSettings.Get("ExternalProxyUri");
             // A proxy is used only when ExternalProxyUri is set. Its credentials are built as
             // "domain/user" from app settings.
-            if(!string.IsNullOrEmpty(uri1))
+            if(!string.IsNullOrEmpty(externalProxyUri))
             {
                 var proxy = new WebProxy();
-                var proxyuri = new Uri(uri1);
+                var proxyUri = new Uri(externalProxyUri);
                 var username = ConfigurationManager.AppSettings.Get("DomainUser");
                 var domain = ConfigurationManager.AppSettings.Get("DomainName");
                 var user = string.Format("{0}/{1}", domain, username);
                 var password = ConfigurationManager.AppSettings.Get("Pwd");
-                var netword = new NetworkCredential(user, password);
-                proxy.Address = proxyuri;
-                proxy.Credentials = netword;
+                var proxyCredentials = new NetworkCredential(user, password);
+                proxy.Address = proxyUri;
+                proxy.Credentials = proxyCredentials;
                 webRequest.Proxy = proxy;
             }
 
