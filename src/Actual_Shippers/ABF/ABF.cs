@@ -135,12 +135,11 @@ namespace Zenrovik.WithoutWire.Common.Shippers.Actual_Shippers.ABF
                     // shipment.
                     byte[] imageLabel = FileHelper.DownloadAndConvertPDFToByte(result.LabelDocument);
 
-                    byte[] imageBOl = FileHelper.DownloadAndConvertPDFToByte(result.Document);
-                    info.Shipment.imageBOL = imageBOl;
+                    byte[] imageBOL = FileHelper.DownloadAndConvertPDFToByte(result.Document);
+                    info.Shipment.imageBOL = imageBOL;
 
                     for (int i = 0; i < shipment.Packages.Length; i++)
                     {
-                        info.Packages[i] = new ShippedPackageInfo();
                         info.Packages[i] = new ShippedPackageInfo();
                         info.Packages[i].TrackingNumber = result.ProNumber;
                         info.Packages[i].Label = imageLabel;
@@ -214,24 +213,24 @@ namespace Zenrovik.WithoutWire.Common.Shippers.Actual_Shippers.ABF
                  throw new Exception (errorMessageNode.Value);
             }
 
-            ShipmentABFResponse abfRespones = new ShipmentABFResponse();
+            ShipmentABFResponse abfResponse = new ShipmentABFResponse();
             //Confirmation
             XmlNode confirmationNode = xmlDoc.SelectSingleNode("//CONFIRMATION/text()");
             // Each of these nodes is required; a reply without one throws a
             // NullReferenceException, which Ship turns into a ShipException.
-            abfRespones.Confirmation = confirmationNode.Value;
+            abfResponse.Confirmation = confirmationNode.Value;
             //Document
             XmlNode documentNode = xmlDoc.SelectSingleNode("//DOCUMENT/text()");
-            abfRespones.Document = documentNode.Value;
+            abfResponse.Document = documentNode.Value;
             //Label Document
             XmlNode labelDocumentNode = xmlDoc.SelectSingleNode("//LABELDOCUMENT/text()");
-            abfRespones.LabelDocument = labelDocumentNode.Value;
+            abfResponse.LabelDocument = labelDocumentNode.Value;
 
             //ProNumber
             XmlNode proNumberNode = xmlDoc.SelectSingleNode("//PRONUMBER/text()");
-            abfRespones.ProNumber = proNumberNode.Value;
+            abfResponse.ProNumber = proNumberNode.Value;
 
-            return abfRespones;
+            return abfResponse;
         }
 
         #region Private Methods
@@ -244,38 +243,38 @@ namespace Zenrovik.WithoutWire.Common.Shippers.Actual_Shippers.ABF
         {
             //Request information
             //Data Level
-            StringBuilder sbFedExXML = new StringBuilder(string.Empty);
+            StringBuilder query = new StringBuilder(string.Empty);
 
             // Data level 2, requester type 1 and prepaid terms are fixed for every request.
-            sbFedExXML.Append("&DL=2");
+            query.Append("&DL=2");
             //Test
             if (environment == "Test")
-               sbFedExXML.Append("&Test=Y");
+               query.Append("&Test=Y");
             //Requester Type
-            sbFedExXML.Append("&RequesterType=1");
+            query.Append("&RequesterType=1");
             //Pay Terms
-            sbFedExXML.Append("&PayTerms=P");//P=Prepaid
+            query.Append("&PayTerms=P");//P=Prepaid
             // Requestor Information
-            sbFedExXML.Append("&RequesterName=" + Uri.EscapeDataString(shipment.Shipper.Name));
-            sbFedExXML.Append("&RequesterPhone=" + Uri.EscapeDataString(shipment.Shipper.Phone));
-            sbFedExXML.Append("&RequesterEmail=" + Uri.EscapeDataString(shipment.Shipper.Email));
+            query.Append("&RequesterName=" + Uri.EscapeDataString(shipment.Shipper.Name));
+            query.Append("&RequesterPhone=" + Uri.EscapeDataString(shipment.Shipper.Phone));
+            query.Append("&RequesterEmail=" + Uri.EscapeDataString(shipment.Shipper.Email));
             //Shipper
-            sbFedExXML.Append("&ShipContact=" + Uri.EscapeDataString(shipment.Shipper.Name));
-            sbFedExXML.Append("&ShipName=" + Uri.EscapeDataString(shipment.Shipper.Company));
-            sbFedExXML.Append("&ShipAddress=" + Uri.EscapeDataString((shipment.Shipper.Address1 + " " + shipment.Shipper.Address2).Trim()));
-            sbFedExXML.Append("&ShipCity=" + Uri.EscapeDataString(shipment.Shipper.City));
-            sbFedExXML.Append("&ShipState=" + Uri.EscapeDataString(shipment.Shipper.State));
-            sbFedExXML.Append("&ShipZip=" + Uri.EscapeDataString(shipment.Shipper.ZipCode));
-            sbFedExXML.Append("&ShipCountry=" + Uri.EscapeDataString(shipment.Shipper.Country));
-            sbFedExXML.Append("&ShipPhone=" + Uri.EscapeDataString(shipment.Shipper.Phone));
-            sbFedExXML.Append("&ShipEmail=" + Uri.EscapeDataString(shipment.Shipper.Email));
+            query.Append("&ShipContact=" + Uri.EscapeDataString(shipment.Shipper.Name));
+            query.Append("&ShipName=" + Uri.EscapeDataString(shipment.Shipper.Company));
+            query.Append("&ShipAddress=" + Uri.EscapeDataString((shipment.Shipper.Address1 + " " + shipment.Shipper.Address2).Trim()));
+            query.Append("&ShipCity=" + Uri.EscapeDataString(shipment.Shipper.City));
+            query.Append("&ShipState=" + Uri.EscapeDataString(shipment.Shipper.State));
+            query.Append("&ShipZip=" + Uri.EscapeDataString(shipment.Shipper.ZipCode));
+            query.Append("&ShipCountry=" + Uri.EscapeDataString(shipment.Shipper.Country));
+            query.Append("&ShipPhone=" + Uri.EscapeDataString(shipment.Shipper.Phone));
+            query.Append("&ShipEmail=" + Uri.EscapeDataString(shipment.Shipper.Email));
             //Consignee
-            sbFedExXML.Append("&ConsContact=" + Uri.EscapeDataString(shipment.Recipient.Name));
-            sbFedExXML.Append("&ConsName=" + Uri.EscapeDataString(shipment.Recipient.Company));
-            sbFedExXML.Append("&ConsAddress=" + Uri.EscapeDataString((shipment.Recipient.Address1 + " " + shipment.Recipient.Address2).Trim()));
-            sbFedExXML.Append("&ConsCity=" + Uri.EscapeDataString(shipment.Recipient.City));
-            sbFedExXML.Append("&ConsState=" + Uri.EscapeDataString(shipment.Recipient.State));
-            sbFedExXML.Append("&ConsZip=" + Uri.EscapeDataString(shipment.Recipient.ZipCode));
+            query.Append("&ConsContact=" + Uri.EscapeDataString(shipment.Recipient.Name));
+            query.Append("&ConsName=" + Uri.EscapeDataString(shipment.Recipient.Company));
+            query.Append("&ConsAddress=" + Uri.EscapeDataString((shipment.Recipient.Address1 + " " + shipment.Recipient.Address2).Trim()));
+            query.Append("&ConsCity=" + Uri.EscapeDataString(shipment.Recipient.City));
+            query.Append("&ConsState=" + Uri.EscapeDataString(shipment.Recipient.State));
+            query.Append("&ConsZip=" + Uri.EscapeDataString(shipment.Recipient.ZipCode));
             // The ShippingCountry config maps the recipient country to a carrier code; an empty
             // mapping falls back to the raw country, and an empty country to "US".
             string internationalCountry = Configuration.GetConfigValue<string>(this, "ShippingCountry", shipment.Recipient.Country);
@@ -283,24 +282,24 @@ namespace Zenrovik.WithoutWire.Common.Shippers.Actual_Shippers.ABF
             {
                 internationalCountry = (shipment.Recipient.Country != string.Empty) ? shipment.Recipient.Country : "US";
             }
-            sbFedExXML.Append("&ConsCountry=" + Uri.EscapeDataString(internationalCountry));
-            sbFedExXML.Append("&ConsPhone=" + Uri.EscapeDataString(shipment.Recipient.Phone));
-            sbFedExXML.Append("&ConsEmail=" + Uri.EscapeDataString(shipment.Recipient.Email));
+            query.Append("&ConsCountry=" + Uri.EscapeDataString(internationalCountry));
+            query.Append("&ConsPhone=" + Uri.EscapeDataString(shipment.Recipient.Phone));
+            query.Append("&ConsEmail=" + Uri.EscapeDataString(shipment.Recipient.Email));
             //Ship Date
-            sbFedExXML.Append("&ShipDate=" + Uri.EscapeDataString(DateTime.Today.ToString("MM/dd/yyyy", CultureInfo.InvariantCulture)));
+            query.Append("&ShipDate=" + Uri.EscapeDataString(DateTime.Today.ToString("MM/dd/yyyy", CultureInfo.InvariantCulture)));
             //Pro Number Auto-assign
-            sbFedExXML.Append("&ProAutoAssign=Y");
+            query.Append("&ProAutoAssign=Y");
             //Optionals     
             if (shipment.Order.QuoteID != string.Empty)
             {
-                sbFedExXML.Append("&QuoteID=" + Uri.EscapeDataString(shipment.Order.QuoteID));
+                query.Append("&QuoteID=" + Uri.EscapeDataString(shipment.Order.QuoteID));
             }
             if (shipment.Order.SpecialInstructions != string.Empty)
             {
-                sbFedExXML.Append("&Instructions=" + Uri.EscapeDataString(shipment.Order.SpecialInstructions));
+                query.Append("&Instructions=" + Uri.EscapeDataString(shipment.Order.SpecialInstructions));
             }
             // Sends only the current hour, for example 14:37 becomes "14:00".
-            sbFedExXML.Append("&AT=" + Uri.EscapeDataString(DateTime.Now.ToString("HH") + ":00"));
+            query.Append("&AT=" + Uri.EscapeDataString(DateTime.Now.ToString("HH") + ":00"));
 
             //Reference Numbers
             for (int refNumberIdx = 0; refNumberIdx < 3; refNumberIdx++)
@@ -325,35 +324,35 @@ namespace Zenrovik.WithoutWire.Common.Shippers.Actual_Shippers.ABF
                 switch (refNumber)
                 {
                     case "InvoiceNumber":
-                        sbFedExXML.Append("&Bol=" + Uri.EscapeDataString(shipment.TransactionId));
+                        query.Append("&Bol=" + Uri.EscapeDataString(shipment.TransactionId));
                         break;
                     case "PONumber":
-                        sbFedExXML.Append("&PO1=" + Uri.EscapeDataString(shipment.Order.PurchaseOrderNumber));
+                        query.Append("&PO1=" + Uri.EscapeDataString(shipment.Order.PurchaseOrderNumber));
                         break;
                     case "CustomerReferenceNumber":
-                        sbFedExXML.Append("&CRN1=" + Uri.EscapeDataString(shipment.Order.CustomerReferenceNumber));
+                        query.Append("&CRN1=" + Uri.EscapeDataString(shipment.Order.CustomerReferenceNumber));
                         break;
                     case "CustomerClass":
-                        sbFedExXML.Append("&CRN2=" + Uri.EscapeDataString(shipment.Order.CustomerClass));
+                        query.Append("&CRN2=" + Uri.EscapeDataString(shipment.Order.CustomerClass));
                         break;
                 }
             }
 
             //Accessorials
             if (shipment.Order.LiftgateDelivery)
-                sbFedExXML.Append("&Acc_GRD_DEL=Y");
+                query.Append("&Acc_GRD_DEL=Y");
             if (shipment.Order.InsideDelivery)
-                sbFedExXML.Append("&Acc_IDEL=Y");
+                query.Append("&Acc_IDEL=Y");
             if (IsResidentialDelivery(shipment.Order.DeliveryPoint))
-                sbFedExXML.Append("&Acc_RDEL=Y");
+                query.Append("&Acc_RDEL=Y");
             if (shipment.Order.ArrivalNotification)
-                sbFedExXML.Append("&Acc_ARR=Y");
+                query.Append("&Acc_ARR=Y");
             // Any consignee country other than exactly "US" adds the bond accessorial, "USA"
             // included.
             if (internationalCountry != "US")
-                sbFedExXML.Append("&Acc_BOND=Y");
+                query.Append("&Acc_BOND=Y");
             //Label Format
-            sbFedExXML.Append("&FileFormat=A");
+            query.Append("&FileFormat=A");
 
             // Label format and count are required config; the request is refused before anything
             // is sent if either is missing.
@@ -362,16 +361,16 @@ namespace Zenrovik.WithoutWire.Common.Shippers.Actual_Shippers.ABF
             {
                 throw new ShipException("Label Format not configured");
             }
-            sbFedExXML.Append(string.Format("&LabelFormat={0}", labelFormat));
+            query.Append(string.Format("&LabelFormat={0}", labelFormat));
 
             string labelNum = Configuration.GetConfigValue<string>(this, "LabelNum");
             if (string.IsNullOrEmpty(labelNum))
             {
                 throw new ShipException("Label Number not configured");
             }
-            sbFedExXML.Append(string.Format("&LabelNum={0}", labelNum));
+            query.Append(string.Format("&LabelNum={0}", labelNum));
 
-            shipXML.Append(sbFedExXML);
+            shipXML.Append(query);
         }
 
         /// <summary>
@@ -380,32 +379,32 @@ namespace Zenrovik.WithoutWire.Common.Shippers.Actual_Shippers.ABF
         /// </summary>
         private void PopulatePackageDetail(ref StringBuilder shipXML, Package[] packages)
         {
-            StringBuilder sbFedExXML = new StringBuilder(string.Empty);
+            StringBuilder query = new StringBuilder(string.Empty);
 
             for (int i = 0; i < packages.Length; i++)
             {
                 int packageNum = i + 1;
                 // Handling Count
-                sbFedExXML.Append(string.Format("&HN{0}=1", packageNum ));
+                query.Append(string.Format("&HN{0}=1", packageNum ));
                 // Handling Type
-                sbFedExXML.Append(string.Format("&HT{0}=PLT", packageNum));
+                query.Append(string.Format("&HT{0}=PLT", packageNum));
                 // Piece Count
-                sbFedExXML.Append(string.Format("&PN{0}={1}", packageNum, packages[i].Cartons));
+                query.Append(string.Format("&PN{0}={1}", packageNum, packages[i].Cartons));
                 // Piece Type
-                sbFedExXML.Append(string.Format("&PT{0}=CTN", packageNum));
+                query.Append(string.Format("&PT{0}=CTN", packageNum));
                 // Weight
-                sbFedExXML.Append(string.Format(CultureInfo.InvariantCulture, "&WT{0}={1}", packageNum, packages[i].Weight));
+                query.Append(string.Format(CultureInfo.InvariantCulture, "&WT{0}={1}", packageNum, packages[i].Weight));
                 // Rate Class
-                sbFedExXML.Append(string.Format("&CL{0}={1}", packageNum, packages[i].Class));
+                query.Append(string.Format("&CL{0}={1}", packageNum, packages[i].Class));
                 // Cubic Feet
-                sbFedExXML.Append(string.Format("&CB{0}={1}", packageNum, packages[i].Cube));
+                query.Append(string.Format("&CB{0}={1}", packageNum, packages[i].Cube));
                 // Description must not be null; empty descriptions are left out. Weight, class and
                 // cube are sent unescaped.
                 if (packages[i].Description.Length > 0)
-                    sbFedExXML.Append(string.Format("&Desc{0}={1}", packageNum, Uri.EscapeDataString(packages[i].Description)));
+                    query.Append(string.Format("&Desc{0}={1}", packageNum, Uri.EscapeDataString(packages[i].Description)));
             }
 
-            shipXML.Append(sbFedExXML);
+            shipXML.Append(query);
         }
         #endregion
     }
